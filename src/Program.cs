@@ -11,8 +11,9 @@ namespace RenroNo
     {
         // --- CONFIGURATIE ---
         private static readonly string CurrentVersion = "61.2.0";
-        private static readonly string VersionUrl = "https://updates.example/tools/version.txt";
-        private static readonly string DownloadUrl = "https://updates.example/tools/SolvoTix.exe";
+        private static readonly string UpdateBaseUrl = Environment.GetEnvironmentVariable("SOLVOTIX_UPDATE_URL") ?? "https://updates.example/tools";
+        private static readonly string VersionUrl = UpdateBaseUrl + "/version.txt";
+        private static readonly string DownloadUrl = UpdateBaseUrl + "/SolvoTix.exe";
         
         private static string Lang = "EN";
         private static string ProjectName = "SolvoTix_Export";
