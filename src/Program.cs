@@ -169,6 +169,7 @@ namespace RenroNo
             Console.Write($"\n{T("proj_name")}: ");
             string input = Console.ReadLine();
             if (input?.ToUpper() == "B") { CurrentStep = Step.Emulator; return; }
+            if (input != null && (input.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || input is "." or "..")) return;
             ProjectName = string.IsNullOrEmpty(input) ? "SolvoTix_Export" : input;
             CurrentStep = Step.Assets;
         }
@@ -180,8 +181,12 @@ namespace RenroNo
             Console.ForegroundColor = ConsoleColor.Gray;
             Console.WriteLine($"HELP: {T("step4_help")}");
             Console.ResetColor();
-            Console.Write($"\n{T("ask_nitro")} (Y/N): "); DownloadNitro = Console.ReadLine()?.ToUpper() == "Y";
-            Console.Write($"{T("ask_clothing")} (Y/N): "); DownloadClothing = Console.ReadLine()?.ToUpper() == "Y";
+            Console.Write($"\n{T("ask_nitro")} (Y/N): "); string n = Console.ReadLine()?.ToUpper();
+            if (n == "B") { CurrentStep = Step.Config; return; }
+            DownloadNitro = (n == "Y");
+            Console.Write($"{T("ask_clothing")} (Y/N): "); string c = Console.ReadLine()?.ToUpper();
+            if (c == "B") { CurrentStep = Step.Config; return; }
+            DownloadClothing = (c == "Y");
             Console.Write($"{T("ask_badges")} (Y/N): "); string b = Console.ReadLine()?.ToUpper();
             if (b == "B") { CurrentStep = Step.Config; return; }
             DownloadBadges = (b == "Y");
