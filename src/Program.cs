@@ -94,9 +94,9 @@ namespace RenroNo
             
             Console.ForegroundColor = ConsoleColor.Yellow;
             Console.WriteLine($"\n[*] Exporting to: {ProjectName}/");
-            if(DownloadNitro) Console.WriteLine($"[+] Ready for Furniture Assets");
-            if(DownloadClothing) Console.WriteLine($"[+] Ready for Clothing Assets");
-            if(DownloadBadges) Console.WriteLine($"[+] Ready for Badge Assets");
+            if(DownloadNitro) Console.WriteLine("[+] Ready for Furniture Assets");
+            if(DownloadClothing) Console.WriteLine("[+] Ready for Clothing Assets");
+            if(DownloadBadges) Console.WriteLine("[+] Ready for Badge Assets");
             
             await Task.Delay(1500);
             Console.ForegroundColor = ConsoleColor.Green;
